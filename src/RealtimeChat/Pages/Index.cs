@@ -233,11 +233,11 @@ namespace RealtimeChat.Pages
                 builder.AddAttribute(50, "placeholder", "Type a message...");
                 builder.AddAttribute(51, "onkeypress", EventCallback.Factory.Create<KeyboardEventArgs>(this, HandleKeyPress));
                 builder.AddAttribute(52, "value", BindConverter.FormatValue(newMessage));
-                // The binder commits on the change event, which fires on blur or commit, not on
-                // every keystroke. Until then newMessage, and the send button's disabled state,
-                // reflect the last committed text.
-                builder.AddAttribute(53, "onchange", EventCallback.Factory.CreateBinder(this, (string value) => newMessage = value, newMessage));
-                // Marks "value" as written by the onchange event, so the renderer keeps the
+                // The binder commits on the input event, which fires on every keystroke. The
+                // Enter key press, SendMessage and the send button's disabled state therefore see
+                // the text as typed.
+                builder.AddAttribute(53, "oninput", EventCallback.Factory.CreateBinder(this, (string value) => newMessage = value, newMessage));
+                // Marks "value" as written by the oninput event, so the renderer keeps the
                 // browser's current input value in step with newMessage when diffing.
                 builder.SetUpdatesAttributeName("value");
                 builder.CloseElement();
@@ -525,7 +525,7 @@ namespace RealtimeChat.Pages
 
         /// <summary>
         /// Only the Enter key sends. Every other key press is ignored, and the text still goes
-        /// through the onchange binder.
+        /// through the oninput binder.
         /// </summary>
         private async Task HandleKeyPress(Microsoft.AspNetCore.Components.Web.KeyboardEventArgs e)
         {
