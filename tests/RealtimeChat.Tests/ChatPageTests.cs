@@ -1,6 +1,8 @@
 using Bunit;
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.SignalR.Client;
 using Microsoft.Extensions.DependencyInjection;
+using RealtimeChat.Models;
 using Index = RealtimeChat.Pages.Index;
 
 namespace RealtimeChat.Tests
@@ -67,6 +69,28 @@ namespace RealtimeChat.Tests
             // The welcome message, then only what the hub sent back.
             page.WaitForAssertion(() => Assert.Equal(new[] { "Welcome to the chat room!", "hello" },
                 page.FindAll(".message-content p").Select(text => text.TextContent)));
+        }
+
+        [Fact]
+        public async Task Message_that_arrives_while_the_page_renders_is_added_on_its_turn()
+        {
+            await SelectRoom(0);
+            await using var member = await app.ConnectAsync();
+            using var delivered = new ManualResetEventSlim();
+            member.On<ChatMessage>("ReceiveMessage", _ => delivered.Set());
+            await member.InvokeAsync("JoinRoom", 1);
+
+            // The renderer is held while the hub relays the message to the page and the member.
+            await page.InvokeAsync(() =>
+            {
+                Task.Run(() => member.InvokeAsync("SendMessage", 1, "hello", "Text")).Wait();
+                Assert.True(delivered.Wait(TimeSpan.FromSeconds(10)));
+                Thread.Sleep(500);
+                page.Render();
+                Assert.Single(page.FindAll(".message-content p"));
+            });
+
+            page.WaitForAssertion(() => Assert.Equal("hello", page.FindAll(".message-content p")[1].TextContent));
         }
 
         [Fact]

@@ -430,12 +430,16 @@ namespace RealtimeChat.Pages
                 .Build();
 
             // The handler runs on a SignalR client thread, not the renderer's. InvokeAsync
-            // marshals the re-render onto the component's dispatcher. This is the only place
-            // messages grows after a room is loaded.
+            // marshals both the add and the re-render onto the component's dispatcher, so the list
+            // never changes during a render or a room switch. This is the only place messages
+            // grows after a room is loaded.
             hubConnection.On<ChatMessage>("ReceiveMessage", async (message) =>
             {
-                messages.Add(message);
-                await InvokeAsync(StateHasChanged);
+                await InvokeAsync(() =>
+                {
+                    messages.Add(message);
+                    StateHasChanged();
+                });
             });
 
             // Presence events are only written to the console and do not change the rendered
