@@ -1,4 +1,5 @@
 using System.ComponentModel.DataAnnotations;
+using Microsoft.AspNetCore.Identity;
 
 namespace RealtimeChat.Models
 {
@@ -15,7 +16,7 @@ namespace RealtimeChat.Models
         
         [Required]
         public string SenderId { get; set; } = string.Empty;
-        public virtual Microsoft.AspNetCore.Identity.IdentityUser Sender { get; set; } = null!;
+        public virtual IdentityUser Sender { get; set; } = null!;
         
         public DateTime Timestamp { get; set; }
         

@@ -1,4 +1,5 @@
 using System.ComponentModel.DataAnnotations;
+using Microsoft.AspNetCore.Identity;
 
 namespace RealtimeChat.Models
 {
@@ -26,7 +27,7 @@ namespace RealtimeChat.Models
         /// Holds the creator's user id. It defaults to an empty string, not null.
         /// </summary>
         public string CreatedBy { get; set; } = string.Empty;
-        public virtual Microsoft.AspNetCore.Identity.IdentityUser Creator { get; set; } = null!;
+        public virtual IdentityUser Creator { get; set; } = null!;
         
         public RoomType Type { get; set; } = RoomType.Group;
         

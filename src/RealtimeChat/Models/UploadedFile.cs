@@ -1,4 +1,5 @@
 using System.ComponentModel.DataAnnotations;
+using Microsoft.AspNetCore.Identity;
 
 namespace RealtimeChat.Models
 {
@@ -35,7 +36,7 @@ namespace RealtimeChat.Models
         
         [Required]
         public string UploadedById { get; set; } = string.Empty;
-        public virtual Microsoft.AspNetCore.Identity.IdentityUser UploadedBy { get; set; } = null!;
+        public virtual IdentityUser UploadedBy { get; set; } = null!;
         
         public int? RoomId { get; set; }
         public virtual ChatRoom? Room { get; set; }

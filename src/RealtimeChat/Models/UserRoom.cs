@@ -1,4 +1,5 @@
 using System.ComponentModel.DataAnnotations;
+using Microsoft.AspNetCore.Identity;
 
 namespace RealtimeChat.Models
 {
@@ -10,7 +11,7 @@ namespace RealtimeChat.Models
     {
         [Required]
         public string UserId { get; set; } = string.Empty;
-        public virtual Microsoft.AspNetCore.Identity.IdentityUser User { get; set; } = null!;
+        public virtual IdentityUser User { get; set; } = null!;
         
         public int RoomId { get; set; }
         public virtual ChatRoom Room { get; set; } = null!;

@@ -1,4 +1,5 @@
 using System.ComponentModel.DataAnnotations;
+using Microsoft.AspNetCore.Identity;
 
 namespace RealtimeChat.Models
 {
@@ -12,11 +13,11 @@ namespace RealtimeChat.Models
         
         [Required]
         public string InitiatorId { get; set; } = string.Empty;
-        public virtual Microsoft.AspNetCore.Identity.IdentityUser Initiator { get; set; } = null!;
+        public virtual IdentityUser Initiator { get; set; } = null!;
         
         [Required]
         public string ReceiverId { get; set; } = string.Empty;
-        public virtual Microsoft.AspNetCore.Identity.IdentityUser Receiver { get; set; } = null!;
+        public virtual IdentityUser Receiver { get; set; } = null!;
         
         public CallStatus Status { get; set; } = CallStatus.Initiated;
         /// <summary>

@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
+using Microsoft.AspNetCore.Identity;
 using Microsoft.AspNetCore.SignalR.Client;
 using RealtimeChat.Models;
 
@@ -25,9 +26,9 @@ namespace RealtimeChat.Pages
 
         private List<ChatRoom> rooms = new();
         private List<ChatMessage> messages = new();
-        private List<Microsoft.AspNetCore.Identity.IdentityUser> availableUsers = new();
-        private Microsoft.AspNetCore.SignalR.Client.HubConnection hubConnection;
-        private Microsoft.AspNetCore.Identity.IdentityUser? currentUser;
+        private List<IdentityUser> availableUsers = new();
+        private HubConnection hubConnection;
+        private IdentityUser? currentUser;
         private string newMessage = "";
         private string newRoomName = "";
         private RoomType newRoomType = RoomType.Group;
@@ -421,11 +422,11 @@ namespace RealtimeChat.Pages
         {
             // The current user is a fixed Identity user built in code. The "sent" versus
             // "received" styling compares message senders against this Id.
-            currentUser = new Microsoft.AspNetCore.Identity.IdentityUser { Id = "demo-user", Email = "demo@brightpath.example" };
+            currentUser = new IdentityUser { Id = "demo-user", Email = "demo@brightpath.example" };
             
             // The hub URL is made absolute from the app's base URI, because the .NET SignalR
             // client needs a full URL.
-            hubConnection = new Microsoft.AspNetCore.SignalR.Client.HubConnectionBuilder()
+            hubConnection = new HubConnectionBuilder()
                 .WithUrl(NavigationManager.ToAbsoluteUri("/chatHub"))
                 .Build();
 
@@ -471,10 +472,10 @@ namespace RealtimeChat.Pages
                 new ChatRoom { Id = 2, Name = "Tech Support", Type = RoomType.Group, CreatedAt = DateTime.Now }
             };
 
-            availableUsers = new List<Microsoft.AspNetCore.Identity.IdentityUser>
+            availableUsers = new List<IdentityUser>
             {
-                new Microsoft.AspNetCore.Identity.IdentityUser { Id = "user1", Email = "user1@example.com" },
-                new Microsoft.AspNetCore.Identity.IdentityUser { Id = "user2", Email = "user2@example.com" }
+                new IdentityUser { Id = "user1", Email = "user1@example.com" },
+                new IdentityUser { Id = "user2", Email = "user2@example.com" }
             };
         }
 
@@ -531,7 +532,7 @@ namespace RealtimeChat.Pages
         /// Only the Enter key sends. Every other key press is ignored, and the text still goes
         /// through the oninput binder.
         /// </summary>
-        private async Task HandleKeyPress(Microsoft.AspNetCore.Components.Web.KeyboardEventArgs e)
+        private async Task HandleKeyPress(KeyboardEventArgs e)
         {
             if (e.Key == "Enter")
             {
