@@ -627,7 +627,6 @@ namespace RealtimeChat.Pages
             if (!string.IsNullOrEmpty(selectedVideoCallUserId) && hubConnection != null)
             {
                 await hubConnection.SendAsync("StartVideoCall", selectedVideoCallUserId);
-                await Task.CompletedTask;
                 // The selection is reset after a send so the next opening of the dialog starts at
                 // the placeholder option.
                 selectedVideoCallUserId = "";
