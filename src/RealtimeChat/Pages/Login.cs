@@ -292,7 +292,8 @@ namespace RealtimeChat.Pages
             builder.AddMarkupContent(41, "\n\n        ");
 
             builder.AddMarkupContent(42, FooterMarkup);
-            // These two closes end login-card and login-container. The form div was closed at 254.
+            // These two closes end login-card and login-container. The form div was closed after
+            // the register link.
             builder.CloseElement();
             builder.CloseElement();
             builder.AddMarkupContent(43, "\n\n");

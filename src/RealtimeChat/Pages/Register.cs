@@ -347,8 +347,8 @@ namespace RealtimeChat.Pages
             builder.AddMarkupContent(51, "\n\n        ");
 
             builder.AddMarkupContent(52, FooterMarkup);
-            // These close register-card and then register-container. The form div was closed at
-            // 601.
+            // These close register-card and then register-container. The form div was closed after
+            // the login link.
             builder.CloseElement();
             builder.CloseElement();
             builder.AddMarkupContent(53, "\n\n");
